@@ -27,10 +27,10 @@ public class PlayerMovement : MonoBehaviour {
 		count = 0;
 		PlayerHealth=100;
 		// PlayerAttack and IsBatStrike are static, so they are reset here on every level load.
-		PlayerHit = IsPunch = IsKick = PlayerAttack = ObjectMove = IsBatStrike = IsCrack = InAir = DeathCheck = IsHit = CameraPosition = ObjectThrow = false;
+		PlayerHit = IsPunch = IsKick = PlayerAttack = ObjectMove = IsBatStrike = IsCrack = InAir = IsHit = CameraPosition = ObjectThrow = false;
 		// These flags start true because each one gates a one-shot sound or effect and is re-armed
 		// later by an animation event or an Invoke.
-		IsBatSound = HitOnce = IsJumpMark=IsPunchSound=IsKickSound= audiocheck = true;
+		IsBatSound = HitOnce = IsJumpMark=IsPunchSound=IsKickSound= audiocheck = DeathCheck = true;
 		PlayerAnimator = gameObject.GetComponent<Animator>();
 		PlayeRigidbody=gameObject.GetComponent<Rigidbody> ();
 		Camerascript = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<v3rdPersonCamera> ();

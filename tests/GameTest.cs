@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -35,10 +36,17 @@ public abstract class GameTest : IDisposable
     /// <summary>Starts level N from the menu; scene 2 has run its first frame.</summary>
     protected string ToLevel(int level) => ToMenu() + Run($"click LevelNoButton {level}", "wait 1.04");
 
+    /// <summary>Starts level N and presses the goal panel's OK; the enemies have reached the hero.</summary>
+    protected string Fight(int level) => ToLevel(level) + Run("click OkButonfnc", "wait 2.5");
+
+    protected static PlayerMovement Hero => Find("Player").GetComponent<PlayerMovement>();
+    protected static GameManager Manager => Find("GameManager").GetComponent<GameManager>();
+    protected static EnemyAI[] Enemies => Engine.Objects.Where(o => o.tag == "Enemy" && o.activeInHierarchy).Select(o => o.GetComponent<EnemyAI>()).ToArray();
+
     /// <summary>Starts the start again on the same prefs file, as a restart of the program does.</summary>
     protected void Restart() => Game.Start(prefs);
 
-    protected static GameObject Find(string name) => System.Linq.Enumerable.First(Engine.Objects, o => o.name == name);
+    protected static GameObject Find(string name) => Engine.Objects.First(o => o.name == name);
     protected static bool Shown(string name) => Find(name).activeInHierarchy;
 
     public void Dispose() => File.Delete(prefs);
