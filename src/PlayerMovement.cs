@@ -62,6 +62,8 @@ public class PlayerMovement : MonoBehaviour {
 			Camerascript.defaultDistance=2.7f;
 			Camerascript.height= 1.5f;
 		}
+		// InAir is set while the controller reports the hero off the ground.
+		if (!PlayerAnimator.GetBool ("IsGrounded")) InAir = true;
 		// Landing is the first frame on which the Animator reports grounded while InAir is still
 		// set. InAir is cleared at once, so the crack happens once per landing.
 		if (PlayerAnimator.GetBool ("IsGrounded") && InAir) {

@@ -46,7 +46,7 @@ public abstract class GameTest : IDisposable
     /// <summary>Starts the start again on the same prefs file, as a restart of the program does.</summary>
     protected void Restart() => Game.Start(prefs);
 
-    protected static GameObject Find(string name) => Engine.Objects.First(o => o.name == name);
+    protected static GameObject Find(string name) => Engine.Objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).First();
     protected static bool Shown(string name) => Find(name).activeInHierarchy;
 
     public void Dispose() => File.Delete(prefs);

@@ -89,11 +89,11 @@ namespace Play
                 for (int i = 0; i < kills; i++)
                 {
                     var angle = kills == 1 ? 0 : (-30 + 60f * i / (kills - 1)) * MathF.PI / 180;
-                    var distance = 6 + 1.5f * i;
+                    var distance = 6 + 0.5f * i;
                     Enemy(area, new Vector3(MathF.Sin(angle), 0, MathF.Cos(angle)) * distance, level >= 13 && i == kills - 1);
                 }
                 for (int i = 0; i < vehicles; i++)
-                    Vehicle(area, level <= 3 ? "Bike" : i % 3 == 2 ? "Bus" : "Car", new Vector3((i % 3 - 1) * 1.6f, 0, 10 + 12 * i));
+                    Vehicle(area, level <= 3 ? "Bike" : i % 3 == 2 ? "Bus" : "Car", new Vector3((i % 3 - 1) * 2f, 0, 10 + 20 * i));
                 var barrel = Obj("Barrel", area, new Vector3(-1.5f, 0, -2), "AvoidingObject");
                 barrel.AddComponent<Collider>();
                 barrel.AddComponent<Rigidbody>();
@@ -123,7 +123,7 @@ namespace Play
             player.Thrust = 1000;
             player.Jumpforce = 250;
             Obj("PickUpPoint", hero, new Vector3(0, 0, 1));
-            Obj("PickUpLocation", hero, new Vector3(0, 2, 0.5f));
+            Obj("PickUpLocation", hero, new Vector3(0, 1.5f, 0.5f));
             Obj("CrackEffectLocation", hero);
             Obj("MoneyLocation", hero, new Vector3(0, 0, 0.5f));
             var fist = HitBox(Obj("Fist", hero, new Vector3(0, 0, 1)), 0.8f);
@@ -157,6 +157,7 @@ namespace Play
             var ai = enemy.AddComponent<EnemyAI>();
             ai.Health = 3;
             ai.Hulk = hulk;
+            ai.HitSound = new AudioClip("EnemyHit");
             if (!hulk) Obj("Hips", enemy).AddComponent<Rigidbody>();
         }
 
@@ -165,11 +166,11 @@ namespace Play
             var vehicle = Obj(name, area, position, "PickUpObject");
             vehicle.layer = 10;
             vehicle.transform.localRotation = Quaternion.Euler(0, 180, 0);
-            vehicle.AddComponent<Collider>().radius = 0.7f;
+            vehicle.AddComponent<Collider>().radius = 0.9f;
             vehicle.AddComponent<AudioSource>();
-            vehicle.AddComponent<train2>().speed = 4;
+            vehicle.AddComponent<train2>().speed = 6;
             vehicle.AddComponent<CarStop>();
-            vehicle.AddComponent<CarDestroy>();
+            vehicle.AddComponent<CarDestroy>().HitSound = new AudioClip("CarCrash");
             var front = Obj("Front", vehicle, new Vector3(0, 0, 1.5f)).AddComponent<Collider>();
             front.radius = 2;
             front.isTrigger = true;
