@@ -15,7 +15,7 @@ public class MenuTests : GameTest
         Assert.Contains("scene 1\n1\n", shown.Replace("\r", ""));
         Assert.Equal(1, PlayerPrefs.GetInt("LevelNo"));
         Assert.Equal(100, PlayerPrefs.GetInt("TotalCash"));
-        Assert.Equal("false", PlayerPrefs.GetString("GameLevelComplete"));
+        Assert.Equal("false", PlayerPrefs.All["GameLevelComplete"]);
         Assert.Equal(0, PlayerPrefs.GetInt("MainButtonsTaturial"));
         Assert.Equal(new[] { 1f, 1f }, Sources.Select(s => s.volume));
         Assert.Equal(new[] { 1 }, Enumerable.Range(1, 15).Where(l => !Locked(l)));

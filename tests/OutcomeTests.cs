@@ -58,7 +58,7 @@ public class OutcomeTests : GameTest
         KillAll();
         for (int i = 0; i < 19; i++) Run("key U", "wait 3.34");
         Assert.Equal(3030, SceneManager.TotalCash);
-        Assert.Equal("true", PlayerPrefs.GetString("GameLevelComplete"));
+        Assert.Equal("true", PlayerPrefs.All["GameLevelComplete"]);
     }
 
     [Fact]
