@@ -148,32 +148,18 @@ namespace UnityEngine
 
         internal static GameObject Clone(GameObject original, Transform parent)
         {
-            var map = new Dictionary<Object, Object>();
-            var copy = CloneTree(original, parent, map);
-            foreach (var c in map.Values.OfType<Component>())
-                for (var type = c.GetType(); type != typeof(Component); type = type.BaseType)
-                    foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (f.GetValue(c) is Object o && map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
-            return copy;
-        }
-
-        static GameObject CloneTree(GameObject original, Transform parent, Dictionary<Object, Object> map)
-        {
             var go = new GameObject(parent == null ? original.name + "(Clone)" : original.name) { tag = original.tag, layer = original.layer, activeSelf = original.activeSelf };
-            map[original] = go;
             go.transform.parent = parent;
             go.transform.localPosition = original.transform.localPosition;
             go.transform.localRotation = original.transform.localRotation;
-            map[original.transform] = go.transform;
             foreach (var c in original.components.Skip(1))
             {
                 var clone = c.Copy();
                 clone.gameObject = go;
                 if (clone is MonoBehaviour mb) mb.ResetRuntime();
                 go.components.Add(clone);
-                map[c] = clone;
             }
-            foreach (var child in original.transform.children.ToList()) CloneTree(child.gameObject, go.transform, map);
+            foreach (var child in original.transform.children.ToList()) Clone(child.gameObject, go.transform);
             return go;
         }
 
