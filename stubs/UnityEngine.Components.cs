@@ -118,7 +118,7 @@ namespace UnityEngine
             foreach (var e in current.events.Where(e => e.time > before && e.time <= time))
                 Engine.SendToObject(gameObject, e.method);
             // A bool state's clip ends here and starts again on the next frame.
-            if (current != null && !current.trigger && time >= current.length) Enter(null);
+            if (!current.trigger && time >= current.length) Enter(null);
         }
 
         void Enter(State state)

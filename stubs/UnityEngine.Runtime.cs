@@ -31,8 +31,8 @@ namespace UnityEngine
         /// <summary>Starts anew: no scenes, no objects, default time and listener, prefs read from the file.</summary>
         public static void Reset(string prefsFile)
         {
-            objects.Clear(); prefabs.Clear(); scenes.Clear(); timedDestroys.Clear(); destroyNow.Clear(); shownTexts.Clear();
-            Physics.pairs.Clear();
+            Unload();
+            prefabs.Clear(); scenes.Clear();
             pendingLoad = null; quit = false; frame = 0; time = 0;
             Time.timeScale = 1; AudioListener.volume = 1;
             PlayerPrefs.Load(prefsFile);
@@ -54,13 +54,19 @@ namespace UnityEngine
         public static void LoadScene(int index)
         {
             ShowTexts();
-            foreach (var o in objects) o.destroyed = true;
-            objects.Clear(); timedDestroys.Clear(); destroyNow.Clear(); shownTexts.Clear();
-            Physics.pairs.Clear();
+            Unload();
             Application.loadedLevel = index;
             Time.timeSinceLevelLoad = 0;
             Console.WriteLine($"scene {index}");
             scenes[index]();
+        }
+
+        // The scene's objects go; statics stay.
+        static void Unload()
+        {
+            foreach (var o in objects) o.destroyed = true;
+            objects.Clear(); timedDestroys.Clear(); destroyNow.Clear(); shownTexts.Clear();
+            Physics.pairs.Clear();
         }
 
         internal static void RequestLoad(int index, AsyncOperation op) => pendingLoad ??= (index, op == null ? frame : frame + 1, op);
@@ -176,7 +182,7 @@ namespace UnityEngine
         }
 
         // Unity messages reach public and private methods by name; an exception is printed and play goes on.
-        internal static void Send(MonoBehaviour mb, string method, object arg = null)
+        public static void Send(MonoBehaviour mb, string method, object arg = null)
         {
             var type = mb.GetType();
             if (!methods.TryGetValue((type, method), out var m))

@@ -86,7 +86,7 @@ public class FightTests : GameTest
     {
         Fight(1);
         var enemy = Enemies[0];
-        var shown = Run("key L", "wait 0.7", "key L", "wait 0.7", "key L", "wait 0.1");
+        ThreeKicks();
         Assert.True(enemy.Death);
         Assert.Equal("Dead", enemy.tag);
         Assert.False(enemy.EnemyAnimator.enabled);

@@ -39,6 +39,9 @@ public abstract class GameTest : IDisposable
     /// <summary>Starts level N and presses the goal panel's OK; the enemies have reached the hero.</summary>
     protected string Fight(int level) => ToLevel(level) + Run("click OkButonfnc", "wait 2.5");
 
+    /// <summary>Three kicks, each after the last one's clip: enemies of health 3 in reach die.</summary>
+    protected string ThreeKicks() => Run("key L", "wait 0.7", "key L", "wait 0.7", "key L", "wait 0.1");
+
     protected static PlayerMovement Hero => Find("Player").GetComponent<PlayerMovement>();
     protected static GameManager Manager => Find("GameManager").GetComponent<GameManager>();
     protected static EnemyAI[] Enemies => Engine.Objects.Where(o => o.tag == "Enemy" && o.activeInHierarchy).Select(o => o.GetComponent<EnemyAI>()).ToArray();

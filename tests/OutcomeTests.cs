@@ -7,7 +7,7 @@ public class OutcomeTests : GameTest
 {
     const string Store = "url https://play.google.com/store/apps/details?id=com.example.brawler";
     static string Shows(string text) => Find(text).GetComponent<Text>().text;
-    string KillAll() => Run("key L", "wait 0.7", "key L", "wait 0.7", "key L", "wait 0.5");
+    string KillAll() => ThreeKicks() + Run("wait 0.4");
 
     [Fact]
     public void ClearingALevelShowsThePanelSavesCashOnceAndAsksForARating()

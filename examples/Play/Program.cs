@@ -48,15 +48,11 @@ namespace Play
 
         static void Click(string method, int? number)
         {
-            var calls = Engine.Objects.ToList().SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(s => s.isActiveAndEnabled)
-                .Select(s => (script: s, method: s.GetType().GetMethod(method, number == null ? Type.EmptyTypes : new[] { typeof(int) })))
-                .Where(c => c.method != null).ToList();
-            if (calls.Count == 0) Console.WriteLine($"no button calls {method} here");
-            foreach (var (script, m) in calls)
-            {
-                try { m.Invoke(script, number == null ? null : new object[] { number.Value }); }
-                catch (System.Reflection.TargetInvocationException e) { Console.WriteLine($"error {script.GetType().Name}.{method}: {e.InnerException?.Message}"); }
-            }
+            // A button reaches the public methods of the scene's scripts.
+            var scripts = Engine.Objects.ToList().SelectMany(o => o.GetComponents<MonoBehaviour>())
+                .Where(s => s.isActiveAndEnabled && s.GetType().GetMethod(method, number == null ? Type.EmptyTypes : new[] { typeof(int) }) != null).ToList();
+            if (scripts.Count == 0) Console.WriteLine($"no button calls {method} here");
+            foreach (var script in scripts) Engine.Send(script, method, number);
         }
 
         static void Show()

@@ -207,7 +207,7 @@ namespace Play
         static void Wire()
         {
             var named = Engine.Objects.Concat(Engine.Prefabs).ToList();
-            foreach (var script in Engine.Objects.Concat(Engine.Prefabs).ToList().SelectMany(o => o.GetComponents<MonoBehaviour>()))
+            foreach (var script in named.SelectMany(o => o.GetComponents<MonoBehaviour>()))
                 foreach (var field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.DeclaringType.Assembly == typeof(GameManager).Assembly && f.GetValue(script) == null))
                 {
                     var target = named.FirstOrDefault(o => o.name == field.Name);
