@@ -216,8 +216,8 @@ public class GameManager : MonoBehaviour
                 Jump.SetActive(false);
             }
         }
-        // The once flag is shared by timeout and zero health, so level-failed is scheduled no more
-        // than one time.
+        // The once flag is shared by timeout, zero health and a cleared level, so level-failed is
+        // scheduled no more than one time and never once the level is cleared.
         if (Timer > 0)
         { 
                TimerF();
@@ -289,6 +289,7 @@ public class GameManager : MonoBehaviour
                 AdsManager.Instance.Level_Clear_CB_Unity_Admob();
                 AddShowOnce = false;
             }
+                once = false;
                 GameOver = false;
         }
     }
@@ -308,7 +309,11 @@ public class GameManager : MonoBehaviour
         InGamePAnel.SetActive(false);
         LevelPassedPanel.SetActive(true);
         LevelPassedPanlOn = true;
-        AdsManager.Instance.Level_Clear_CB_Unity_Admob();
+        if (AddShowOnce)
+        {
+            AdsManager.Instance.Level_Clear_CB_Unity_Admob();
+            AddShowOnce = false;
+        }
     }
 
     void TimerF()

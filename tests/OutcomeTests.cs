@@ -14,13 +14,15 @@ public class OutcomeTests : GameTest
     {
         Fight(2);
         KillAll();
-        Run("key U", "wait 1.5");
+        Assert.Contains("ads Level_Clear_CB_Unity_Admob", Run("key U", "wait 1.5"));
         Assert.Equal(240, SceneManager.TotalCash);
         Assert.False(Shown("LevelPassedPanel"));
-        Assert.Contains("ads Level_Clear_CB_Unity_Admob", Run("wait 2.5"));
+        Run("wait 2.5");
         Assert.True(Shown("LevelPassedPanel") && !Shown("InGamePAnel") && Shown("RateUSPanl"));
         Assert.Equal(new[] { "3", "$ 90", "$ 150", "$ 190", "$ 440" }, new[] { "LCEnemyKillTxt", "LCSwagTxt", "LCPDamageText", "LCCashText", "LCTotalCash" }.Select(Shows));
-        Run("wait 2");
+        Manager.Timer = 1;
+        Run("wait 3");
+        Assert.False(Shown("LevelFailedPanel"));
         Assert.Equal(440, PlayerPrefs.GetInt("TotalCash"));
         Assert.Equal(3, PlayerPrefs.GetInt("LevelNo"));
         Assert.Equal(Store, Run("click RateUSLink").Trim());
